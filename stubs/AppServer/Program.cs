@@ -18,9 +18,8 @@ namespace AppServer
 
         public static void Main(string[] args)
         {
-            string direccion = args.Length > 0 ? args[0] : "net.tcp://127.0.0.1:8095/";
-            Abrir(direccion);
-            Console.WriteLine("Escuchando en " + new Uri(new Uri(direccion), "KNmAjussWCF"));
+            ServiceHost host = Abrir(args.Length > 0 ? args[0] : "net.tcp://127.0.0.1:8095/");
+            Console.WriteLine("Escuchando en " + host.Description.Endpoints[0].Address.Uri);
             Thread.Sleep(Timeout.Infinite);
         }
     }
