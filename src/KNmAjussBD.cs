@@ -58,8 +58,9 @@ namespace KNmAjussBD
 
         /// <summary>
         /// Wraps the data provider's apply-updates call. A null result is sent back as DBNull so
-        /// the COM caller gets a null variant. A dropped channel or a timeout causes one
-        /// log-in-again and one retry; a second failure on the retry is not caught here.
+        /// the COM caller gets a null variant. A dropped channel causes one log-in-again and one
+        /// retry; a second failure on the retry is not caught here. A timeout only reports the
+        /// inactivity notice, since the server may already have applied the delta.
         /// </summary>
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
@@ -89,15 +90,9 @@ namespace KNmAjussBD
                     return retorno;
             }
 
-            catch (TimeoutException)
+            catch (TimeoutException ex)
             {
-                InicializaServer();
-                object retorno;
-                retorno = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (retorno == null)
-                    return System.DBNull.Value;
-                else
-                    return retorno;
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + Message);
             }
             catch (Exception e)
             {
@@ -386,18 +381,18 @@ namespace KNmAjussBD
             catch (CommunicationException ex)
             {
                 // A network failure during login is reported through the return value and
-                // p_txtError instead of an exception. The return value is 0, the same as the value
-                // InicializaServer treats as a good login, and p_data_out is the boxed integer 0
+                // p_txtError instead of an exception. The return value is 1, the value
+                // InicializaServer treats as a failed login, and p_data_out is the boxed integer 0
                 // rather than an array.
                 p_data_out = 0;
                 p_txtError = ex.Message;
-                return 0;
+                return 1;
             }
             catch (TimeoutException ex)
             {
                 p_data_out = 0;
                 p_txtError = ex.Message;
-                return 0;
+                return 1;
             }
             catch (Exception ex)
             {
@@ -573,9 +568,8 @@ namespace KNmAjussBD
         }
 
         /// <summary>
-        /// A dropped channel or a timeout logs in again and sends the same SQL request a second
-        /// time. A request that already ran on the server before the connection dropped could
-        /// therefore run twice.
+        /// A dropped channel or a timeout is reported with the inactivity notice. The SQL request
+        /// is not sent again, since it may already have run on the server.
         /// </summary>
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
         {
@@ -592,25 +586,13 @@ namespace KNmAjussBD
             {
                 throw new System.Runtime.InteropServices.COMException(ex.Message);
             }
-            catch (CommunicationException)
+            catch (CommunicationException ex)
             {
-                InicializaServer();
-
-                object[] objT = (object[])pDataIN;
-                object[] objOut;
-                int retorno = com.EjecutarSQL(objT, out objOut, out pStError);
-                pDataOUT = objOut;
-                return retorno;
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
             }
-            catch (TimeoutException)
+            catch (TimeoutException ex)
             {
-                InicializaServer();
-
-                object[] objT = (object[])pDataIN;
-                object[] objOut;
-                int retorno = com.EjecutarSQL(objT, out objOut, out pStError);
-                pDataOUT = objOut;
-                return retorno;
+                throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + Message);
             }
             catch (Exception ex)
             {
@@ -619,8 +601,8 @@ namespace KNmAjussBD
         }
 
         /// <summary>
-        /// Like ProgramLogin, network failures come back as return value 0, the error text and
-        /// pDataOut equal to the boxed 0, instead of an exception.
+        /// Network failures come back as return value 0, the error text and pDataOut equal to the
+        /// boxed 0, instead of an exception.
         /// </summary>
         public int Procesar(object pDataIn, out object pDataOut, out string pStError)
         {
@@ -714,8 +696,7 @@ namespace KNmAjussBD
         }
 
         /// <summary>
-        /// A progress query can be repeated without harm, so it reconnects and retries once, like
-        /// EjecutarSQL.
+        /// A progress query can be repeated without harm, so it reconnects and retries once.
         /// </summary>
         public int Progreso(object pDataIn, out object pDataOut, out string pStError)
         {
@@ -836,9 +817,7 @@ namespace KNmAjussBD
         {
             this.Set_Appserver(g_valueA, g_valueB);
             // ProgramLogin catches CommunicationException and TimeoutException itself and returns
-            // 0, so a second network failure here counts as success. The retry that follows then
-            // runs on the new channel and throws whatever it meets, because the catch blocks of
-            // the calling method no longer apply.
+            // 1, so a second network failure here is thrown with the network error's text.
             if (this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
@@ -850,13 +829,14 @@ namespace KNmAjussBD
         #region Function Connection
         /// <summary>
         /// This must be called before any other member, because com stays null until then. The
-        /// arguments are kept so InicializaServer can build the channel again. Each call replaces
-        /// com without closing the channel it held before.
+        /// arguments are kept so InicializaServer can build the channel again. Each call aborts
+        /// the channel com held before and replaces it.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
                 g_valueA = valueA;
                 g_valueB = valueB;
+                if (com != null) ((IClientChannel)com).Abort();
                 this.com =  new ServiceWrapper<IKNmAjussWCF>(valueA, valueB).Channel;
         }
 

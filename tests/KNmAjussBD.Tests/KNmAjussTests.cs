@@ -61,6 +61,10 @@ namespace KNmAjussBD.Tests
 
             Assert.Equal(1, kn.ProgramLogin(new object[] { "ana", "" }, out salida, out error));
             Assert.Equal("Usuario o clave no válidos", error);
+
+            host.Abort();
+            Assert.Equal(1, kn.ProgramLogin(new object[] { "ana", "clave" }, out salida, out error));
+            Assert.NotEqual("", error);
         }
 
         [Fact]
@@ -151,8 +155,26 @@ namespace KNmAjussBD.Tests
 
             kn.Set_Appserver(direccion, "KNmAjussWCF");
             IngresarYReiniciarServidor("clave");
-            Assert.Equal(0, kn.EjecutarSQL(new object[] { "select 1" }, out salida, out error));
-            Assert.Equal(new object[] { "select 1" }, (object[])salida);
+            Assert.Equal(0, kn.Progreso(new object[] { "a" }, out salida, out error));
+            Assert.Equal(new object[] { "a" }, (object[])salida);
+        }
+
+        [Fact]
+        public void CanalCaido_LosCambiosNoSeEnvianDosVeces()
+        {
+            object salida, owner = "";
+            string error;
+            int errores;
+            IngresarYReiniciarServidor("clave");
+            COMException ex = Assert.Throws<COMException>(() => kn.EjecutarSQL(new object[] { "insert" }, out salida, out error));
+            Assert.Contains("El tiempo de inactividad ha sido superado", ex.Message);
+
+            kn.Set_Appserver(direccion, "KNmAjussWCF");
+            IngresarYReiniciarServidor("clave");
+            ex = Assert.Throws<COMException>(() => kn.AS_ApplyUpdates("Empleados", new byte[] { 1 }, 0, out errores, ref owner));
+            Assert.Contains("El tiempo de inactividad ha sido superado", ex.Message);
+            Assert.DoesNotContain("EjecutarSQL", consola.ToString());
+            Assert.DoesNotContain("AS_ApplyUpdates", consola.ToString());
         }
 
         [Fact]
@@ -161,7 +183,7 @@ namespace KNmAjussBD.Tests
             IngresarYReiniciarServidor("");
             object salida;
             string error;
-            COMException ex = Assert.Throws<COMException>(() => kn.EjecutarSQL(new object[] { "select 1" }, out salida, out error));
+            COMException ex = Assert.Throws<COMException>(() => kn.Progreso(new object[] { "a" }, out salida, out error));
             Assert.Equal("Usuario o clave no válidos", ex.Message);
         }
 
