@@ -12,7 +12,7 @@ namespace KNmAjussBD
     [ComVisible(true)]
     public interface IKNmAjuss
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string pStDireccion, string pStServicio);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         DateTime BuscarFechaServidor();
@@ -49,8 +49,8 @@ namespace KNmAjussBD
         private Object g_data_out;
         private String g_Txterror;
 
-        private String g_valueA;
-        private String g_valueB;
+        private String g_direccion;
+        private String g_servicio;
 
         #endregion //Variables
 
@@ -810,12 +810,12 @@ namespace KNmAjussBD
         /// <summary>
         /// Rebuilds the channel from the last Set_Appserver arguments and logs in again with the
         /// data saved by the last ProgramLogin. It needs both of those calls to have happened
-        /// first; before that, g_valueA, g_valueB and g_data_in are still null. A login result of 1
+        /// first; before that, g_direccion, g_servicio and g_data_in are still null. A login result of 1
         /// is turned into a COMException that carries the server's error text.
         /// </summary>
         private void InicializaServer()
         {
-            this.Set_Appserver(g_valueA, g_valueB);
+            this.Set_Appserver(g_direccion, g_servicio);
             // ProgramLogin catches CommunicationException and TimeoutException itself and returns
             // 1, so a second network failure here is thrown with the network error's text.
             if (this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
@@ -832,12 +832,12 @@ namespace KNmAjussBD
         /// arguments are kept so InicializaServer can build the channel again. Each call aborts
         /// the channel com held before and replaces it.
         /// </summary>
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStDireccion, string pStServicio)
         {
-                g_valueA = valueA;
-                g_valueB = valueB;
+                g_direccion = pStDireccion;
+                g_servicio = pStServicio;
                 if (com != null) ((IClientChannel)com).Abort();
-                this.com =  new ServiceWrapper<IKNmAjussWCF>(valueA, valueB).Channel;
+                this.com = new ServiceWrapper<IKNmAjussWCF>(pStDireccion, pStServicio).Channel;
         }
 
         void OnChannelFaulted(object sender, EventArgs e)

@@ -4,15 +4,15 @@ using System.ServiceModel;
 namespace KactusDiscovery
 {
     /// <summary>
-    /// Client channel to the application server: the service valueB under the base address valueA,
+    /// Client channel to the application server: the named service under the base address,
     /// over net.tcp without security, since the contract requires a session.
     /// </summary>
     public class ServiceWrapper<T>
     {
-        public ServiceWrapper(string valueA, string valueB)
+        public ServiceWrapper(string address, string service)
         {
             ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
-                new EndpointAddress(new Uri(new Uri(valueA), valueB)));
+                new EndpointAddress(new Uri(new Uri(address), service)));
             Channel = factory.CreateChannel();
         }
 
