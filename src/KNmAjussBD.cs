@@ -439,9 +439,7 @@ namespace KNmAjussBD
         {
             try
             {
-                DateTime retorno = com.BuscarFechaServidor();
-
-                return retorno;
+                return com.BuscarFechaServidor();
             }
             catch (FaultException ex)
             {
@@ -520,9 +518,7 @@ namespace KNmAjussBD
             try
             {
                 object[] objT = (object[])pDataIN;
-                int retorno = com.GenerarRMT(objT);
-
-                return retorno;
+                return com.GenerarRMT(objT);
             }
             catch (FaultException ex)
             {
