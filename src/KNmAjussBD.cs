@@ -407,7 +407,7 @@ namespace KNmAjussBD
         public int Generic(object pDataIN, out object pDataOUT)
         {
             Object[] objT;
-            if ((pDataIN is DBNull)) { objT = new Object[] { "" }; }
+            if (pDataIN is DBNull) { objT = new Object[] { "" }; }
             else { objT = (Object[])pDataIN; }
             try
             {
