@@ -366,10 +366,9 @@ namespace KNmAjussBD
                 // replay this exact login later. The saved value is kept even when this login
                 // fails.
                 g_data_in = p_data_in;
-                object[] objT = (object[])p_data_in;
                 object[] objOut;
 
-                int retorno = com.ProgramLogin(objT, out objOut, out p_txtError);
+                int retorno = com.ProgramLogin((object[])p_data_in, out objOut, out p_txtError);
                 p_data_out = objOut;
 
                 return retorno;
@@ -489,10 +488,9 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pArrPrograma;
                 object[] objOut;
                 
-                com.BuscarPathProgramaArreglo(objT, pStParams, pStTipUsua, pStCodUsua, out objOut);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out objOut);
                 pDataOUT = objOut;
             }
             catch (FaultException ex)
@@ -517,8 +515,7 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pDataIN;
-                return com.GenerarRMT(objT);
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -542,8 +539,7 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pDataIN;
-                com.AsignaEmpresa(objT);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException ex)
             {
@@ -571,9 +567,8 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pDataIN;
                 object[] objOut;
-                int retorno = com.EjecutarSQL(objT, out objOut, out pStError);
+                int retorno = com.EjecutarSQL((object[])pDataIN, out objOut, out pStError);
                 pDataOUT = objOut;
 
                 return retorno;
@@ -604,9 +599,8 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pDataIn;
                 object[] objOut;
-                int retorno = com.Procesar(objT, out objOut, out pStError);
+                int retorno = com.Procesar((object[])pDataIn, out objOut, out pStError);
                 pDataOut = objOut;
 
                 return retorno;
@@ -637,9 +631,8 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pDataIn;
                 object[] objOut;
-                int retorno = com.NuevasNovedades(objT, out objOut, out pStError);
+                int retorno = com.NuevasNovedades((object[])pDataIn, out objOut, out pStError);
                 pDataOut = objOut;
 
                 return retorno;
@@ -666,9 +659,8 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pDataIn;
                 object[] objOut;
-                int retorno = com.BorrarSimulacion(objT, out objOut, out pStError);
+                int retorno = com.BorrarSimulacion((object[])pDataIn, out objOut, out pStError);
                 pDataOut = objOut;
 
                 return retorno;
@@ -698,9 +690,8 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pDataIn;
                 object[] objOut;
-                int retorno = com.Progreso(objT, out objOut, out pStError);
+                int retorno = com.Progreso((object[])pDataIn, out objOut, out pStError);
                 pDataOut = objOut;
 
                 return retorno;
@@ -713,9 +704,8 @@ namespace KNmAjussBD
             {
                 InicializaServer();
 
-                object[] objT = (object[])pDataIn;
                 object[] objOut;
-                int retorno = com.Progreso(objT, out objOut, out pStError);
+                int retorno = com.Progreso((object[])pDataIn, out objOut, out pStError);
                 pDataOut = objOut;
                 return retorno;
             }
@@ -723,9 +713,8 @@ namespace KNmAjussBD
             {
                 InicializaServer();
 
-                object[] objT = (object[])pDataIn;
                 object[] objOut;
-                int retorno = com.Progreso(objT, out objOut, out pStError);
+                int retorno = com.Progreso((object[])pDataIn, out objOut, out pStError);
                 pDataOut = objOut;
                 return retorno;
             }
@@ -739,9 +728,8 @@ namespace KNmAjussBD
         {
             try
             {
-                object[] objT = (object[])pDataIn;
                 object[] objOut;
-                int retorno = com.AsignarLotes(objT, out objOut, out pStError);
+                int retorno = com.AsignarLotes((object[])pDataIn, out objOut, out pStError);
                 pDataOut = objOut;
 
                 return retorno;
@@ -773,9 +761,8 @@ namespace KNmAjussBD
 
             try
             {
-                object[] objT = (object[])pDataIn;
                 object[] objOut;
-                int retorno = com.ExecRemoteFunction(FunctionName, objT, out objOut, out pStError);
+                int retorno = com.ExecRemoteFunction(FunctionName, (object[])pDataIn, out objOut, out pStError);
                 pDataOut = objOut;
 
                 return retorno;
