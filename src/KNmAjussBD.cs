@@ -405,13 +405,13 @@ namespace KNmAjussBD
         /// </summary>
         public int Generic(object pDataIN, out object pDataOUT)
         {
-            Object[] objT;
-            if (pDataIN is DBNull) { objT = new Object[] { "" }; }
-            else { objT = (Object[])pDataIN; }
+            Object[] objIn;
+            if (pDataIN is DBNull) { objIn = new Object[] { "" }; }
+            else { objIn = (Object[])pDataIN; }
             try
             {
                 object[] objOut;
-                int retorno = com.Generic(objT, out objOut);
+                int retorno = com.Generic(objIn, out objOut);
                 pDataOUT = objOut;
 
                 return retorno;
